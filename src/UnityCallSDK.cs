@@ -206,7 +206,7 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
     }
   
     //游戏进度
-    public static void U3dCallSDKGameProgress(string funcName, string arg1, string arg2, string arg3, string arg4)
+    public static void U3dCallSDKGameProgress(string funcName, string arg1 = "", string arg2 = "", string arg3 = "", string arg4 = "")
     {
         try
         {

@@ -1,0 +1,11 @@
+/// <summary>
+/// 游戏语言
+/// </summary>
+public enum GameLanguage
+{
+    English,
+    ChineseSimplified,
+    ChineseTraditional,
+    Japanese,
+    Portuguese
+}
