@@ -200,7 +200,7 @@ public class ShopPlane : UIBaseWindow
                 _costCoinAddNumTxt.gameObject.SetActive(isGrenade);
                 _grenadeNumImg.gameObject.SetActive(isGrenade);
 
-                _grenadeNumImg.GetComponentInChildren<Text>().text = "X" + ArchiveData.GetInstance().GetGrenadeNum();
+                _grenadeNumImg.GetComponentInChildren<Text>(true).text = "X" + ArchiveData.GetInstance().GetGrenadeNum();
 
                 _costCoinAddNumTxt.text = "+ " + _currentItem.grenadeBeSoldNum_Money;
             }

@@ -17,7 +17,7 @@ namespace UnityEngine
         public T GetComponent<T>() { return _go.GetComponent<T>(); }
         public Component GetComponent(System.Type type) { return _go.GetComponent(type); }
         public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return _go.GetComponentInChildren<T>(includeInactive); }
         public void SendMessage(string methodName) { _go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { _go.SendMessage(methodName, value); }
     }

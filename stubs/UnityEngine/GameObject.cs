@@ -71,15 +71,15 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        /// <summary>Self, then descendants depth-first; active objects only.</summary>
-        public T GetComponentInChildren<T>()
+        /// <summary>Self, then descendants depth-first; active objects only unless includeInactive.</summary>
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            if (!activeInHierarchy) return default;
+            if (!includeInactive && !activeInHierarchy) return default;
             T c = GetComponent<T>();
             if (c != null) return c;
             foreach (Transform ch in _transform._children.ToArray())
             {
-                c = ch._go.GetComponentInChildren<T>();
+                c = ch._go.GetComponentInChildren<T>(includeInactive);
                 if (c != null) return c;
             }
             return default;
