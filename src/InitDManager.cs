@@ -89,7 +89,7 @@ public class InitDManager : MonoBehaviour
             Debug.Log("跳转场景");
 
             // GetInt returns 0 when the key has never been stored.
-            if (PlayerPrefs.GetInt("Game_jiankangNum") == 0)
+            if (PlayerPrefs.GetInt("Game_jiankang") == 0)
             {
                 UnityCallSDK.U3dCallSDKGameProgress("Game_jiankang");
                 PlayerPrefs.SetInt("Game_jiankang", 1);

@@ -69,7 +69,7 @@ public class WeaponManager : MonoBehaviour {
         string weponstr = string.Empty;
 
         weponstr += "11";  //11表示：第一，二把有
-        for (int i = 1; i < weapons.Count; i++) {
+        for (int i = 2; i < weapons.Count; i++) {
             weponstr += "0";
         }
         PlayerPrefs.SetString("weapon", weponstr);

@@ -22,4 +22,14 @@ public class StartupTests : GameTest
         Engine.Run(3.2f);
         Assert.Equal("Main", Engine.ActiveSceneName);
     }
+
+    [Fact]
+    public void FirstLaunchEventIsSentOnlyOnce()
+    {
+        PlayerPrefs.SetInt("Game_jiankang", 1);
+        Engine.LoadFirstScene("Init");
+        Engine.Run(0.1f);
+        Assert.DoesNotContain(U3dPlugin.Calls, c => c.StartsWith("getGameProgress(Game_jiankang,"));
+        Assert.Contains(U3dPlugin.Calls, c => c.StartsWith("getGameProgress(Game_jiankangNum,"));
+    }
 }
