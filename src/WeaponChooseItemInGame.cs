@@ -55,7 +55,7 @@ public class WeaponChooseItemInGame : MonoBehaviour {
         _buyTipsAndPriceImg.gameObject.SetActive(_currentItem.isGun && !_isOwnedWeapon);
         if (_buyTipsAndPriceImg.gameObject.activeSelf) {
             // Locked guns show a watch-video label instead of a price.
-            _buyTipsAndPriceImg.gameObject.GetComponentInChildren<Text>().text =  "观看视频";
+            _buyTipsAndPriceImg.gameObject.GetComponentInChildren<Text>(true).text =  "观看视频";
         }
     }
 

@@ -34,7 +34,7 @@ public class vp_WeaponHandler : MonoBehaviour
                 continue;
             }
             _inventory.SetAmmoType(item.type, item._bulletType as vp_UnitType);
-            if (item.owned && item.isGun)
+            if (item.owned && item.isGun && !item.isGrenade)
             {
                 UpdateWeaponItemState(item);
                 _inventory.TryGiveUnits(item._bulletType as vp_UnitType, item.bulletNum);
