@@ -8,7 +8,7 @@ public class ShellDrop : MonoBehaviour, EventListener {
 	public GameObject ParticleHit;
 	public AudioClip[] Sounds;
 	
-	void Start()
+	void Awake()
     {
 		// The source is cached only when clips exist, so a shell with no sounds never plays or
 		// takes volume updates.
@@ -28,7 +28,6 @@ public class ShellDrop : MonoBehaviour, EventListener {
 
     public void RegisterEvent()
     {
-        // On the first enable this runs before Start caches the source, so it has no effect then.
         AudioSourcesVolume();
 
         EventDispatcher.GetInstance().GetEventManagerInstance.AddEventListener("ON_VOLUME_CHANGED", AudioSourcesVolume);

@@ -258,19 +258,27 @@ public class LevelTests : GameTest
     [Fact]
     public void FireReusesPooledBulletsGrenadesUseSavedCountAndShopStopsTime()
     {
-        ArchiveData.GetInstance().SetGrenadeNum(3);
+        ArchiveData.GetInstance().SetGrenadeNum(2);
         StartLevel("ChooseMapBtn1", 1);
         Click(Ctrl + "Button_Fire");
         GameObject bullet = Engine.Find("/SpawnPool/Bullet(Clone)");
         Assert.True(bullet.GetComponent<AS_Bullet>().started);
-        GameManager.Instance.SpawnPool_DesSPawn(bullet.transform);
+        Engine.Send("/SpawnPool/Bullet(Clone)", "OnCollisionEnter", null);
+        Assert.False(bullet.activeSelf);
         Click(Ctrl + "Button_Fire");
         Assert.Same(bullet, Engine.Find("/SpawnPool/Bullet(Clone)"));
-        Assert.True(bullet.activeSelf);
-        var grenade = new GameObject("Grenade");
-        grenade.AddComponent<vp_Grenade>();
-        GameManager.Instance.CreateShootBullet(grenade.transform, Vector3.zero, Quaternion.identity, 10f);
-        Assert.Equal(2, ArchiveData.GetInstance().GetGrenadeNum());
+        Click(Ctrl + "Button_Weapon");
+        Tap(Slot(Owned, "手雷"));
+        Click(Ctrl + "Button_Fire");
+        Engine.Run(2f);
+        Click(Ctrl + "Button_Fire");
+        Assert.Equal(2, Regex.Matches(Engine.Show("/SpawnPool"), "Grenade").Count);
+        Assert.Equal(0, ArchiveData.GetInstance().GetGrenadeNum());
+        Engine.Run(3f);
+        Assert.Equal(2, Regex.Matches(Log.ToString(), "Grenade\\(Clone\\) exploded").Count);
+        Click(Ctrl + "Button_Fire");
+        Assert.DoesNotContain("Grenade", Engine.Show("/SpawnPool"));
+        Assert.Equal(0, ArchiveData.GetInstance().GetGrenadeNum());
         Click(Ctrl + "Button_Shop");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(IsActive("/Canvas/ShopPlane"));
@@ -333,45 +341,49 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void ShellSoundFollowsTimeScaleAndSoundSetting()
+    public void EjectedShellSoundFollowsSoundSettingAndTimeScale()
     {
         StartLevel("ChooseMapBtn1", 1);
-        var shell = new GameObject("Shell");
-        AudioSource source = shell.AddComponent<AudioSource>();
-        shell.AddComponent<ShellDrop>().Sounds = new[] { Resources.Load<AudioClip>("Sounds/Shell") };
-        Engine.Frame();
-        Engine.Send("Shell", "OnCollisionEnter", null);
-        Assert.Contains("PlayOneShot Shell", Log.ToString());
-        Assert.Equal(1f, source.pitch);
+        Click(Ctrl + "Button_Setting");
+        Click("/Canvas/Setting/Toggle_Sound");
+        Click(Ctrl + "Button_Fire");
+        AudioSource source = Get<AudioSource>("Shell(Clone)");
+        Engine.Send("Shell(Clone)", "OnCollisionEnter", null);
+        Assert.Contains("PlayOneShot Shell (volume 0, pitch 1)", Log.ToString());
+        Click("/Canvas/Setting/Toggle_Sound");
+        Assert.Equal(1f, source.volume);
         Time.timeScale = 0.8f;
         Engine.Frame();
         Assert.Equal(0.8f, source.pitch);
         Click(Ctrl + "Button_Pause");
         Assert.Equal(0.5f, source.pitch);
-        Assert.Equal(1f, source.volume);
-        Click(Ctrl + "Button_Setting");
-        Click("/Canvas/Setting/Toggle_Sound");
-        Assert.Equal(0f, source.volume);
     }
 
     [Fact]
-    public void ShotgunHitSpreadsCopiesAroundTheCentre()
+    public void ShotgunHitSpreadsCopiesAroundTheCentreAndItsBulletIsReused()
     {
-        var hit = new GameObject("Hit");
-        hit.SetActive(false);
-        new GameObject("Spark").transform.SetParent(hit.transform);
-        ShotGunHitParticle particle = hit.AddComponent<ShotGunHitParticle>();
-        particle.bulletNum = 6;
-        particle.offsetMaxPositionY = 0.1f;
-        hit.SetActive(true);
-        Assert.Equal(7, hit.transform.childCount);
-        for (int i = 1; i < 7; i++)
+        PlayerPrefs.SetString("weapon", "11001000000000");
+        StartLevel("ChooseMapBtn1", 1);
+        Click(Ctrl + "Button_Weapon");
+        Tap(Slot(Owned, "超级霰弹枪-4"));
+        Click(Ctrl + "Button_Fire");
+        GameObject bullet = Engine.Find("/SpawnPool/ShotgunBullet(Clone)");
+        bullet.transform.position = new Vector3(3, 1, 9);
+        Engine.Send("/SpawnPool/ShotgunBullet(Clone)", "OnCollisionEnter", null);
+        Assert.False(bullet.activeSelf);
+        Transform hit = Engine.Find("ShotgunHit(Clone)").transform;
+        Assert.Equal(new Vector3(3, 1, 9), hit.position);
+        Assert.Equal(6, hit.childCount);
+        for (int i = 1; i < 6; i++)
         {
-            Transform copy = hit.transform.GetChild(i);
+            Transform copy = hit.GetChild(i);
+            Assert.True(copy.gameObject.activeSelf);
             Assert.InRange(copy.localPosition.x, -0.4f, 0.4f);
-            Assert.InRange(copy.localPosition.y, -0.1f, 0.1f);
+            Assert.InRange(copy.localPosition.y, -0.4f, 0.4f);
             Assert.Equal(0f, copy.localPosition.z);
             Assert.InRange(copy.localScale.x, 1f, 1.5f);
         }
+        Click(Ctrl + "Button_Fire");
+        Assert.Same(bullet, Engine.Find("/SpawnPool/ShotgunBullet(Clone)"));
     }
 }

@@ -197,23 +197,19 @@ public class WindowTests : GameTest
     public void LobbySettingsApplyTogglesCloseAndQuit()
     {
         BootToLobby();
-        var shell = new GameObject("Shell");
-        AudioSource shellSource = shell.AddComponent<AudioSource>();
-        shell.AddComponent<ShellDrop>().Sounds = new[] { Resources.Load<AudioClip>("Sounds/Shell") };
-        Engine.Frame();
         Click(Bar + "Button_Setting");
         Assert.Equal((false, false, true), (IsActive(Set + "Button_Reload"), IsActive(Set + "Button_BackMainIn"), IsActive(Set + "Button_QuitGame")));
         Click(Set + "Toggle_Sound");
         Click(Set + "Toggle_Music");
         Assert.Equal((0, 0), (PlayerPrefs.GetInt("SoundIsOn"), PlayerPrefs.GetInt("MusicIsOn")));
         Assert.Equal((false, false), (AudioManager.instance.isSoundVolumeOn, AudioManager.instance.isMusicVolumeOn));
-        Assert.Equal((0f, 0f), (shellSource.volume, AudioManager.instance.GetComponent<AudioSource>().volume));
+        Assert.Equal(0f, AudioManager.instance.GetComponent<AudioSource>().volume);
         Click(Set + "Button_Close");
         Assert.False(IsActive(Set + "Toggle_Sound"));
         Click(Bar + "Button_Setting");
         Assert.False(Get<Toggle>(Set + "Toggle_Sound").isOn);
         Click(Set + "Toggle_Sound");
-        Assert.Equal(1f, shellSource.volume);
+        Assert.True(AudioManager.instance.isSoundVolumeOn);
         Click(Set + "Button_QuitGame");
         Assert.False(Engine.QuitRequested);
         Engine.Run(0.1f);

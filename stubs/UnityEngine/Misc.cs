@@ -133,8 +133,11 @@ namespace UnityEngine
         public void Play() { }
         public void Stop() { }
 
-        /// <summary>Logs the clip's name.</summary>
-        public void PlayOneShot(AudioClip c) { Engine.LogWriter.WriteLine("PlayOneShot " + (c == null ? "null" : c.name)); }
+        /// <summary>Logs the clip's name with the volume and pitch it plays at.</summary>
+        public void PlayOneShot(AudioClip c)
+        {
+            Engine.LogWriter.WriteLine(string.Format(CultureInfo.InvariantCulture, "PlayOneShot {0} (volume {1}, pitch {2})", c == null ? "null" : c.name, volume, pitch));
+        }
     }
 
     public class AudioClip : Object { }

@@ -19,7 +19,7 @@ public class vp_WeaponHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// 关卡开始时：记录每把武器使用的子弹类型，并把已拥有的枪连同 bulletNum 发子弹放进背包
+    /// 关卡开始时：记录每把武器使用的子弹类型，并把已拥有的枪连同 bulletNum 发子弹放进背包，然后装上存档里的手雷
     /// </summary>
     void Start()
     {
@@ -40,6 +40,7 @@ public class vp_WeaponHandler : MonoBehaviour
                 _inventory.TryGiveUnits(item._bulletType as vp_UnitType, item.bulletNum);
             }
         }
+        DealGrenadeState();
     }
 
     /// <summary>Gives the bought or picked weapon to the inventory.</summary>
