@@ -247,11 +247,9 @@ public class WindowTests : GameTest
         Click("UIRoot/UIRootBack/MapChoosePlane/TopPlane/Button_SelfInfo");
         Transform list = Engine.Find("UIRoot/UIRootFront/SelfProfilePanel/SelfProfile/WeaponContent").transform;
         Assert.Equal(14, list.childCount);
-        list.GetChild(0).name = "Grenade";
-        list.GetChild(2).name = "AK";
-        const string Ak = "WeaponContent/AK/";
-        Assert.Equal(Color.white, Get<Text>("WeaponContent/Grenade/Text_WeaponName").color);
-        Assert.False(IsActive("WeaponContent/Grenade/Image_CostMoney"));
+        const string Grenade = "WeaponContent/WeaponItem_Profile(Clone)#1/", Ak = "WeaponContent/WeaponItem_Profile(Clone)#3/";
+        Assert.Equal(Color.white, Get<Text>(Grenade + "Text_WeaponName").color);
+        Assert.False(IsActive(Grenade + "Image_CostMoney"));
         Assert.Equal(("47式突击步枪", "$1.99"), (TextOf(Ak + "Text_WeaponName"), TextOf(Ak + "Image_CostMoney/Text")));
         Assert.Equal(Color.gray, Get<Text>(Ak + "Text_WeaponName").color);
         Click(Ak + "Button_Buy");

@@ -242,7 +242,7 @@ namespace UnityEngine
             if (!found) throw new InvalidOperationException("no method " + method + " on '" + path + "'");
         }
 
-        /// <summary>Active object by name or A/B/C path ("/A/B" starts at a root).</summary>
+        /// <summary>Active object by name or A/B/C path ("/A/B" starts at a root; "Name#n" is the n-th of same-named siblings).</summary>
         public static GameObject Find(string path) { return FindPath(path, false); }
 
         private static GameObject Require(string path)
@@ -310,17 +310,27 @@ namespace UnityEngine
             string[] parts = path.Trim('/').Split('/');
             foreach (GameObject go in AllObjects(includeInactive))
             {
-                if (go.name != parts[parts.Length - 1]) continue;
+                if (!Named(go, parts[parts.Length - 1], includeInactive)) continue;
                 Transform t = go._transform;
                 bool ok = true;
                 for (int i = parts.Length - 2; i >= 0 && ok; i--)
                 {
                     t = t._parent;
-                    ok = t != null && t._go.name == parts[i];
+                    ok = t != null && Named(t._go, parts[i], includeInactive);
                 }
                 if (ok && (!rooted || t._parent == null)) return go;
             }
             return null;
+        }
+
+        /// <summary>"Name", or "Name#n": the n-th (from 1) of the siblings of that name (active ones unless includeInactive).</summary>
+        private static bool Named(GameObject go, string part, bool includeInactive)
+        {
+            int hash = part.LastIndexOf('#');
+            if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out int n)) return go.name == part;
+            string name = part.Substring(0, hash);
+            IEnumerable<GameObject> siblings = go._transform._parent == null ? _roots : go._transform._parent._children.Select(t => t._go);
+            return go.name == name && siblings.Where(s => s.name == name && (includeInactive || s.activeInHierarchy)).ElementAtOrDefault(n - 1) == go;
         }
 
 
