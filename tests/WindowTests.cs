@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using com.obritra.sdk;
 using UnityEngine;
@@ -284,11 +283,7 @@ public class WindowTests : GameTest
         const string A = "UIRoot/UIRootBack/MapChoosePlane/AboutPage/";
         BootToLobby();
         Click("UIRoot/UIRootBack/MapChoosePlane/ShareParent/Button_About");
-        for (int i = 0; i < 500 && (string.IsNullOrEmpty(TextOf(A + "Text_Xy")) || string.IsNullOrEmpty(TextOf(A + "Text_Zc"))); i++)
-        {
-            Thread.Sleep(10);
-            Engine.Frame();
-        }
+        Engine.Run(2f);
         Engine.UrlMap.Remove("https://downloads.example/apk/raw/");
         Assert.Equal("公司名称：示例工作室", TextOf(A + "Text_CompanyName"));
         Assert.Equal((false, false), (IsActive(A + "Iphone"), IsActive(A + "Button_GengDuo")));

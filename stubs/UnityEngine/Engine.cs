@@ -110,11 +110,16 @@ namespace UnityEngine
         /// <summary>Key down during the next frame.</summary>
         public static void PressKey(KeyCode key) { _pressed.Add(key); }
 
-        /// <summary>Runs frames until that much unscaled time has passed (stops early on Application.Quit).</summary>
+        /// <summary>Runs frames until that much unscaled time has passed (stops early on Application.Quit);
+        /// while a coroutine waits on an unfinished WWW, frames take real time, so the download gets that time.</summary>
         public static void Run(float seconds)
         {
             double end = Time._unscaledTime + seconds - 1e-6;
-            while (Time._unscaledTime < end && !QuitRequested) Frame();
+            while (Time._unscaledTime < end && !QuitRequested)
+            {
+                if (_coroutines.Exists(c => !c._done && c._wait is WWW w && !w.isDone)) System.Threading.Thread.Sleep((int)(FixedStep * 1000));
+                Frame();
+            }
         }
 
         /// <summary>One frame: messages, Start, Update, coroutines and invokes, end of frame, destroys, scene loads, time.</summary>
