@@ -24,7 +24,10 @@ public class LoadingOnces
     /// </summary>
     public bool isShowAdsFromSettlement = false;
 
-    public GameLanguage currentGameLanguage = GameLanguage.ChineseSimplified;
+    /// <summary>
+    /// 游戏语言，创建时取自设备语言
+    /// </summary>
+    public GameLanguage currentGameLanguage = FromSystemLanguage(Application.systemLanguage);
 
     /// <summary>
     /// 回到大厅后进入下一关 / 重玩当前关
@@ -60,5 +63,26 @@ public class LoadingOnces
     private LoadingOnces()
     {
         screenWidth = Screen.width;
+    }
+
+    /// <summary>
+    /// 中文与简体中文用简体，其他未列出的语言用英语
+    /// </summary>
+    private static GameLanguage FromSystemLanguage(SystemLanguage language)
+    {
+        switch (language)
+        {
+            case SystemLanguage.Chinese:
+            case SystemLanguage.ChineseSimplified:
+                return GameLanguage.ChineseSimplified;
+            case SystemLanguage.ChineseTraditional:
+                return GameLanguage.ChineseTraditional;
+            case SystemLanguage.Japanese:
+                return GameLanguage.Japanese;
+            case SystemLanguage.Portuguese:
+                return GameLanguage.Portuguese;
+            default:
+                return GameLanguage.English;
+        }
     }
 }

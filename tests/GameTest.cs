@@ -20,6 +20,7 @@ public abstract class GameTest
         Engine.Reset();
         Engine.LogWriter = Log;
         Engine.PrefsFile = null;
+        Engine.SystemLanguage = SystemLanguage.ChineseSimplified;
         PlayerPrefs.DeleteAll();
         ResetStatics();
     }

@@ -49,13 +49,13 @@ public class WindowTests : GameTest
 
     // Description and the not-enough-coins tip follow the current language; one coin short buys nothing.
     [Theory]
-    [InlineData(GameLanguage.ChineseSimplified, "金币不足", "经典突击步枪，威力大，后坐力也较大。")]
-    [InlineData(GameLanguage.English, "Not enough money!!", "A classic assault rifle: strong hits and a strong kick.")]
-    [InlineData(GameLanguage.Japanese, "金貨がない", "定番のアサルトライフル。威力が高く反動も大きい。")]
-    public void ShopSpeaksTheLanguageAndRefusesTooFewCoins(GameLanguage language, string tip, string description)
+    [InlineData(SystemLanguage.ChineseSimplified, "金币不足", "经典突击步枪，威力大，后坐力也较大。")]
+    [InlineData(SystemLanguage.English, "Not enough money!!", "A classic assault rifle: strong hits and a strong kick.")]
+    [InlineData(SystemLanguage.Japanese, "金貨がない", "定番のアサルトライフル。威力が高く反動も大きい。")]
+    public void ShopSpeaksTheLanguageAndRefusesTooFewCoins(SystemLanguage language, string tip, string description)
     {
+        Engine.SystemLanguage = language;
         OpenShop(1999);
-        LoadingOnces.Instance.currentGameLanguage = language;
         Click(Shop + "Button_Next");
         Assert.Equal(description, TextOf(Shop + "Text_WeaponDes"));
         Click(Shop + "Button_Buy");

@@ -25,6 +25,8 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         /// <summary>URL prefix rewrites for WWW; starts from WWW_URL_MAP="from=to;from2=to2".</summary>
         public static readonly Dictionary<string, string> UrlMap = ReadUrlMap();
+        /// <summary>The device's language (Application.systemLanguage); starts from the locale in LC_ALL or LANG.</summary>
+        public static SystemLanguage SystemLanguage = ReadLanguage();
 
         internal sealed class Invocation
         {
@@ -77,6 +79,18 @@ namespace UnityEngine
                 if (i > 0) map[pair.Substring(0, i)] = pair.Substring(i + 1);
             }
             return map;
+        }
+
+        /// <summary>zh_TW, zh_HK, zh_Hant: traditional; other zh: simplified; ja, pt, en; unset or C/POSIX: English; else Unknown.</summary>
+        private static SystemLanguage ReadLanguage()
+        {
+            string l = Environment.GetEnvironmentVariable("LC_ALL");
+            if (string.IsNullOrEmpty(l)) l = Environment.GetEnvironmentVariable("LANG") ?? "";
+            if (l.StartsWith("zh_TW") || l.StartsWith("zh_HK") || l.StartsWith("zh_Hant")) return SystemLanguage.ChineseTraditional;
+            if (l.StartsWith("zh")) return SystemLanguage.ChineseSimplified;
+            if (l.StartsWith("ja")) return SystemLanguage.Japanese;
+            if (l.StartsWith("pt")) return SystemLanguage.Portuguese;
+            return l.StartsWith("en") || l == "" || l.StartsWith("C") || l == "POSIX" ? SystemLanguage.English : SystemLanguage.Unknown;
         }
 
         internal static string MapUrl(string url)

@@ -79,8 +79,12 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Unity's values for the languages the game tells apart.</summary>
+    public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Portuguese = 28, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+
     public static class Application
     {
+        public static SystemLanguage systemLanguage { get { return Engine.SystemLanguage; } }
         public static void Quit() { Engine.QuitRequested = true; }
         public static void OpenURL(string url) { Engine.LogWriter.WriteLine("OpenURL " + url); }
     }
