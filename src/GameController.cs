@@ -322,14 +322,16 @@ using ParagonAI;
         /// <param name="obj"></param>
         private void OnGamePause(LTEvent obj)
         {
-            // The same PAUSED event both pauses and resumes, and the panel follows the flag.
+            // The same PAUSED event both pauses and resumes, and the panel follows the flag. Only a
+            // running game becomes PAUSED and back, so a won or lost game stays finished.
             vp_TimeUtility.Paused = !vp_TimeUtility.Paused;
             vp_Utility.Activate(rt_Pause.gameObject, vp_TimeUtility.Paused);
             if (vp_TimeUtility.Paused)
             {
-                SetGameStatu(GameStatu.PAUSED);
+                if (curStatu == GameStatu.INGAME)
+                    SetGameStatu(GameStatu.PAUSED);
             }
-            else
+            else if (curStatu == GameStatu.PAUSED)
             {
                 SetGameStatu(GameStatu.INGAME);
             }

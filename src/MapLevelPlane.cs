@@ -327,9 +327,9 @@ public class MapLevelPlane : MonoBehaviour
         GameConst.GetInstance().currentMapName = mapName;
         int nowMapLevel = ArchiveData.GetInstance().GetMapLevel(mapName);
         int currentSelectLevel = -1;
-        // This is one more than the number of toggles, so the loop below covers toggles 1 to
-        // Count. The "next level" index is capped at this value.
-        int maxMapLevel = _mapLevelList.Count + 1;
+        // This is the number of toggles; the loop below covers toggles 1 to Count. The "next
+        // level" index is capped at this value.
+        int maxMapLevel = _mapLevelList.Count;
         if (LoadingOnces.Instance.isToNextLevel == true)
         {
             currentSelectLevel = LoadingOnces.Instance.currentLevel + 1;
@@ -361,7 +361,7 @@ public class MapLevelPlane : MonoBehaviour
         }
 
 
-        for (int i = 1; i < maxMapLevel; i++)
+        for (int i = 1; i <= maxMapLevel; i++)
         {
             // An explicit next or retry selection wins; otherwise the player's saved progress
             // level is selected.

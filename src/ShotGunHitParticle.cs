@@ -21,10 +21,10 @@ public class ShotGunHitParticle : MonoBehaviour
     void OnEnable()
     {
         // The first child is the template. Copies are added after it under this object, so
-        // GetChild(0) stays the template, and each enable adds another bulletNum copies.
+        // GetChild(0) stays the template; a later enable reuses the copies already made.
         _targetCreateObj = transform.GetChild(0).transform;
 
-        for (int i = 0; i < bulletNum; i++)
+        for (int i = _bulletHitParticleList.Count; i < bulletNum; i++)
         {
             // With the default offsets, each copy lands within ±0.4 of the centre on x and y, at 1
             // to 1.5 times scale.

@@ -69,11 +69,14 @@ public class WeaponChooseInGame : MonoBehaviour, IPointerDownHandler {
 
         foreach (var item in _unOwnedWeaponItemList) {
             // Only these names, plus the one saved under "UnlockWeapon", are shown in the locked
-            // grid. Index still advances for the others.
+            // grid. Index still advances for the others, whose slots are hidden.
             if (item.name == "M249_d1" || item.name == "RPG" || item.name == "M16" || item.name == "AK-47" || item.name == "M79" || item.name == "AUG_d1" || item.name == "Shotgun" || item.name == PlayerPrefs.GetString("UnlockWeapon")) {
                 _inGameWeaponItemList[index].gameObject.SetActive(true);
                 _inGameWeaponItemList[index].transform.SetParent(_unownedWeaponContent.transform);
                 _inGameWeaponItemList[index].InitInfo(item);
+            }
+            else {
+                _inGameWeaponItemList[index].gameObject.SetActive(false);
             }
 
             index++;

@@ -158,7 +158,7 @@ public class LevelTests : GameTest
 
     [Theory]
     [InlineData(10, 3, 10, "1-4")]
-    [InlineData(20, 20, 20, null)]
+    [InlineData(20, 20, 20, "1-20")]
     public void WinSavesProgressOnlyForwardAndCapped(int saved, int level, int after, string next)
     {
         ArchiveData.GetInstance().SetMapLevel("ChooseMapBtn1", saved);
@@ -167,7 +167,6 @@ public class LevelTests : GameTest
         Engine.Run(4.5f);
         Assert.Equal("胜利", TextOf(Finish + "Text_Result"));
         Assert.Equal(after, ArchiveData.GetInstance().GetMapLevel("ChooseMapBtn1"));
-        if (next == null) return;
         Click(Finish + "Button_Next");
         Engine.Run(0.5f);
         Assert.Equal(next, SelectedLevel());
@@ -215,6 +214,11 @@ public class LevelTests : GameTest
         Assert.False(IsActive("/Canvas/PausePanel"));
         Engine.Run(2.1f);
         Assert.Equal(2, Enemies);
+        KillAll();
+        Click(Ctrl + "Button_Pause");
+        Click("/Canvas/PausePanel/Button_Resume");
+        Engine.Run(4.5f);
+        Assert.Single(U3dPlugin.Calls, c => c.Contains("Game_GameWinNum"));
     }
 
     [Fact]
@@ -234,6 +238,12 @@ public class LevelTests : GameTest
         Assert.Contains("AppStore: purchase com.weapon.rpg7 refused", Log.ToString());
         Assert.True(rpg.Find("Image_CostMoney").gameObject.activeSelf);
         Assert.NotEqual("7式火箭筒", Inv.CurrentWeapon.DisplayName);
+        AppStore.PayForTests(true);
+        Tap(Slot(Locked, "249班用自动武器"));
+        Click(Ctrl + "Button_Weapon");
+        Assert.Contains("249班用自动武器", Slots(Owned).Select(NameOf));
+        Assert.Equal(6, Slots(Locked).Count);
+        Assert.DoesNotContain("249班用自动武器", Slots(Locked).Select(NameOf));
     }
 
     [Fact]
