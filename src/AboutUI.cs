@@ -108,9 +108,13 @@ public class AboutUI : MonoBehaviour
         WWW w = new WWW(info);
         yield return w;
 
-        // After the yield the request has finished, so this branch runs whether the download
-        // succeeded or not.
-        if (w.isDone)
+        // After the yield the request has finished; a failed download is logged and leaves the
+        // Text as it was.
+        if (!string.IsNullOrEmpty(w.error))
+        {
+            Debug.Log("w.error = " + w.error);
+        }
+        else if (w.isDone)
         {
             info = w.text;
             // The file name picks the target Text; any other name is downloaded and then ignored.

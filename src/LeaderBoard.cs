@@ -319,11 +319,11 @@ public class LeaderBoard : UIBaseWindow
             CreateLeaderBoardItem(num);
         }
         ClearItemInfo();
-        // On the very first display, the kills list is shown whichever board was chosen. A missing
-        // key reads as 0, and setting the flag makes this happen only once.
+        // On the very first display, the chosen board's list is shown. A missing key reads as 0,
+        // and setting the flag makes this happen only once.
         if (PlayerPrefs.GetInt("FirstRank") == 0)
         {
-            lastlist = listBaoTou;
+            lastlist = _currentLeaderBoardType == LeaderBoardType.HeadShot ? list : listBaoTou;
             PlayerPrefs.SetInt("FirstRank",1);
         }
         // The loop below indexes rows by position, so the pool must hold at least as many rows as

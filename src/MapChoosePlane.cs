@@ -371,6 +371,7 @@ public class MapChoosePlane : UIBaseWindow, EventListener
         // shift the content.
         _mapLevelScr.screenWidth = GameConfig.realScreenWidth;
         _mapLevelScr.gameObject.SetActive(true);
+        _backBtn.gameObject.SetActive(true);
         ChangeBlurryImgState(true);
     }
 

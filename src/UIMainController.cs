@@ -139,9 +139,9 @@ public class UIMainController : MonoBehaviour
         {
             UIWindowManager.GetInstance().GetWindow(this.windowStack.Peek()).OnWindowEnter();
         }
-        if (!(bool)GameObject.Find("UIRoot/UIRootHelp/Bottom"))
+        if (!GridLayOut.transform.parent.gameObject.activeSelf)
         {
-            GameObject.Find("UIRoot/UIRootHelp/Bottom").SetActive(true);
+            GridLayOut.transform.parent.gameObject.SetActive(true);
         }
     }
 
@@ -223,6 +223,7 @@ public class UIMainController : MonoBehaviour
         this.uiRootFrontMain.Clear();
         this.uiRootBack.Clear();
         this.httpWindowStack.Clear();
+        this.uiRootHelp.Clear();
     }
 
     public UIType GetCurrentUIType()

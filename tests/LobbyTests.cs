@@ -255,6 +255,13 @@ public class LobbyTests : GameTest
         ui.HttpPop();
         Assert.Equal(UIType.UnKnown, ui.GetCurrentHTTPUIType());
         Assert.False(IsActive("SettingPanel/Setting"));
+        ui.HttpPush(UIType.SelfProfile);
+        Click(Bar + "Button_Lobby");
+        Assert.False(IsActive("SelfProfilePanel/SelfProfile"));
+        Engine.Find("UIRoot/UIRootHelp/Bottom").SetActive(false);
+        ui.Push(UIType.Setting);
+        ui.Pop();
+        Assert.True(IsActive("UIRoot/UIRootHelp/Bottom"));
     }
 
     /// <summary>A window is built once and reused, and rebuilt when its scene was reloaded.</summary>

@@ -180,15 +180,13 @@ public class WindowTests : GameTest
         }
     }
 
-    // The very first display shows the kills list though headshots were chosen; the refresh shows headshots.
+    // The very first display shows the chosen headshots board too.
     [Fact]
-    public void FirstDisplayShowsKillsList()
+    public void FirstDisplayShowsHeadshotsList()
     {
         OpenBoard(0, 0, false);
-        Assert.Equal("1 player_one 999 medal", Rows()[0]);
-        Assert.Equal(1, PlayerPrefs.GetInt("FirstRank"));
-        Click(Board + "UpdateBtn");
         Assert.Equal("1 player_one 899 medal", Rows()[0]);
+        Assert.Equal(1, PlayerPrefs.GetInt("FirstRank"));
     }
 
     // Job 12 (lobby): toggles saved and applied (music, volume broadcast to a shell), close, reopen, quit after 0.1 s.
@@ -259,7 +257,7 @@ public class WindowTests : GameTest
         Assert.False(IsActive(Ak + "Image_CostMoney"));
     }
 
-    // Job 15: company name, SDK-hidden parts, and the agreement and privacy texts downloaded from a local server.
+    // Job 15: company name, SDK-hidden parts, the agreement text downloaded from a local server; the missing privacy text changes nothing.
     [Fact]
     public void AboutPageShowsCompanyAndDownloadsTexts()
     {
@@ -267,7 +265,7 @@ public class WindowTests : GameTest
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        var files = new Dictionary<string, string> { ["/None/yhxy.txt"] = "用户协议正文", ["/None/yszc.txt"] = "隐私政策正文" };
+        var files = new Dictionary<string, string> { ["/None/yhxy.txt"] = "用户协议正文" };
         using var server = new HttpListener();
         server.Prefixes.Add("http://127.0.0.1:" + port + "/");
         server.Start();
@@ -276,7 +274,8 @@ public class WindowTests : GameTest
             while (server.IsListening)
             {
                 HttpListenerContext ctx = server.GetContext();
-                ctx.Response.Close(Encoding.UTF8.GetBytes(files.GetValueOrDefault(ctx.Request.Url.AbsolutePath, "")), false);
+                ctx.Response.StatusCode = files.ContainsKey(ctx.Request.Url.AbsolutePath) ? 200 : 404;
+                ctx.Response.Close(Encoding.UTF8.GetBytes(files.GetValueOrDefault(ctx.Request.Url.AbsolutePath, "Not Found")), false);
             }
         });
         Engine.UrlMap["https://downloads.example/apk/raw/"] = "http://127.0.0.1:" + port + "/";
@@ -287,6 +286,6 @@ public class WindowTests : GameTest
         Engine.UrlMap.Remove("https://downloads.example/apk/raw/");
         Assert.Equal("公司名称：示例工作室", TextOf(A + "Text_CompanyName"));
         Assert.Equal((false, false), (IsActive(A + "Iphone"), IsActive(A + "Button_GengDuo")));
-        Assert.Equal(("用户协议正文", "隐私政策正文"), (TextOf(A + "Text_Xy"), TextOf(A + "Text_Zc")));
+        Assert.Equal(("用户协议正文", ""), (TextOf(A + "Text_Xy"), TextOf(A + "Text_Zc")));
     }
 }
