@@ -21,11 +21,11 @@ public class DialogMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// A second call while showing keeps the running timer, so the new text stays only for the rest
-    /// of the 2 s.
+    /// A second call while showing restarts the timer, so the new text stays for the full 2 s.
     /// </summary>
     public void ShowDialog(string info)
     {
+        waiteTime = 0;
         dialog.SetActive(true);
         this.info.text = info;
         isShow = true;

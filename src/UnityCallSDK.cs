@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Threading;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 using Cache;
 using CutLevel;
 using DG.Tweening;
@@ -343,8 +344,8 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
         {
             U3dCallSDK(ADsID.OpenBannerTop);
 
-            updateTime = float.Parse(message.timeInterval);
-            closedUpdateTime = float.Parse(message.act);
+            updateTime = float.Parse(message.timeInterval, CultureInfo.InvariantCulture);
+            closedUpdateTime = float.Parse(message.act, CultureInfo.InvariantCulture);
         }
         Debug.Log("updateTime:" + updateTime);
         Debug.Log("closedUpdateTime:" + closedUpdateTime);
@@ -491,7 +492,7 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
                 MaskMgr._Instance.Show();
             }
             Time.timeScale = 0;
-            waiteTime = float.Parse(message.timeInterval);
+            waiteTime = float.Parse(message.timeInterval, CultureInfo.InvariantCulture);
             Debug.Log("50秒时间" + waiteTime);
             U3dCallSDK(ADsID.InsertAD_01);
         }
